@@ -1,0 +1,10 @@
+namespace com.quavozo.tesseractriddle {
+	using UnityEngine ;
+
+	internal sealed class QuitButton : DiegeticButton {
+		protected override void doAction() {
+			// Quits the application.
+			Application.Quit() ;
+		}
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace com.quavozo.tesseractriddle{
+internal sealed class TwitterButton : DiegeticButton {
+
+  protected override void doAction() {
+  }
+}
+}
