@@ -32,10 +32,10 @@ namespace com.quavozo.tesseractriddle {
 			middlePos.y = 0f ;
 
 			mMover = new juice.QuadraticCurve(transform, duration: 1f, 
-			                                       startPosition: startPos, 
-			                                         middlePoint: middlePos, 
-			                                          endPoint: targetPos, 
-			                                          deleteAtEnd: true) ;
+			                                       start: startPos, 
+			                                         center: middlePos, 
+			                                          end: targetPos, 
+			                                          eased: true) ;
 
 			ParticleSystem shockwave = Instantiate(Forinspector.shockwave(), transform.position, Quaternion.identity);
 			shockwave.transform.parent = Forinspector.hypercubeStageobj().transform ;

@@ -127,7 +127,7 @@ namespace com.quavozo.tesseractriddle
     internal List<Gravitydir> pickupPostions()
     {
       List<Gravitydir> list = new List<Gravitydir>();
-      List<Room> neighbors = neigbors();
+      Cell[] neighbors = neigbors();
       foreach (Room neigbor in neighbors)
       {
         list.Add(neigbor.inboundGravity());

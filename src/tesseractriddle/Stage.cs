@@ -200,7 +200,13 @@ namespace com.quavozo.tesseractriddle {
     }
 
 
+    /// <summary>
+    /// The ad hoc doors take part in a new game only while the rules allow them.
+    /// </summary>
     void rulesetAdhocdoors() {
+      foreach (DoorStageobj door in Forinspector.addhocDoors()) {
+        door.gameObject.SetActive(ruleset().adhocDoors());
+      }
     }
 
     /// <summary>
