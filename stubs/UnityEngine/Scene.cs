@@ -374,7 +374,7 @@ namespace UnityEngine {
   }
 
   // Instantiate: copies a hierarchy and the fields Unity would serialize, re-pointing references
-  // into the copied hierarchy at the copy's own parts. Arrays and List<T> are copied element-wise.
+  // into the copied hierarchy at the copy's own parts. Arrays are copied element-wise.
   internal static class Cloner {
     internal static T Clone<T>(T original, Vector3? position, Quaternion? rotation) where T : Object {
       if (ReferenceEquals(original, null) || original.destroyed) {
@@ -455,13 +455,6 @@ namespace UnityEngine {
         var copy = Array.CreateInstance(array.GetType().GetElementType(), array.Length);
         for (int i = 0; i < array.Length; i++) {
           copy.SetValue(Remap(array.GetValue(i), map), i);
-        }
-        return copy;
-      }
-      if (value is IList list && value.GetType().IsGenericType && value.GetType().GetGenericTypeDefinition() == typeof(List<>)) {
-        var copy = (IList)Activator.CreateInstance(value.GetType());
-        foreach (object item in list) {
-          copy.Add(Remap(item, map));
         }
         return copy;
       }
