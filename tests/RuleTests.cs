@@ -1,5 +1,4 @@
 using System.IO;
-using System.Reflection;
 using com.quavozo.tesseractriddle;
 using UnityEngine;
 using Xunit;
@@ -29,10 +28,6 @@ namespace Tests {
       return player.room().id() + " " + player.orientation().id();
     }
 
-    static void set(object target, string field, object value) {
-      target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
-    }
-
     /// <summary>
     /// Lets the shockwaves and bursts of this test's pickups clear (2 s) before the next test.
     /// </summary>
@@ -50,9 +45,9 @@ namespace Tests {
     /// </summary>
     static string pickup(int points, int moves, float age) {
       Game game = new Game();
-      set(game, "mPoints", points);
-      set(game, "mMoves", moves);
-      set(game, "mStartTime", Time.time - age);
+      Play.Scene.set(game, "mPoints", points);
+      Play.Scene.set(game, "mMoves", moves);
+      Play.Scene.set(game, "mStartTime", Time.time - age);
       Stage.gameHistory().doPickup(game);
       return text("record");
     }
@@ -287,7 +282,7 @@ namespace Tests {
         }
         return count;
       }
-      set(Stage.game(), "mPoints", 46);
+      Play.Scene.set(Stage.game(), "mPoints", 46);
       go("door-WN_XP-YN");
       fixture.wait(2.2f);
       Assert.Equal("Points: 47 of 48", text("wintitle"));
@@ -309,7 +304,7 @@ namespace Tests {
       fixture.newGame();
       GameObject buy = find("buydialog");
       buy.SetActive(false);
-      set(Stage.game(), "mPoints", 10);
+      Play.Scene.set(Stage.game(), "mPoints", 10);
       fixture.wait(0.1f);
       Assert.False(buy.activeSelf);
       go("door-WN_XP-YN");
