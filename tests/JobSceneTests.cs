@@ -35,8 +35,11 @@ namespace Tests {
     [Fact]
     public void landingOnAPickupCollectsItScoresItAndShowsTheWinDialog() {
       mScene.newGame();
+      Room room = (Room)CellFactory.instance().find(CellId.XP);
+      Assert.False(room.isPickedup(Gravitydir.YN));
       mScene.session.run("tap door-WN_XP-YN");
       string[] screen = PlayRun.lines(mScene.session.run("wait 0.7"));
+      Assert.True(room.isPickedup(Gravitydir.YN));
       Assert.Contains("text scoretext: 1", screen);
       Assert.Contains("shown windialog", screen);
       Assert.Contains("text wintitle: Points: 1 of 48", screen);

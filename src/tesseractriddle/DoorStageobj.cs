@@ -25,7 +25,10 @@ internal sealed class DoorStageobj : FindableFacePairStageobj <Door, DoorStageob
 
 	internal com.quavozo.tesseractriddle.Door door(){
 		// The Door is built lazily from the serialized ridge, gravity and offset, and kept
-		// afterwards.
+		// afterwards. Filling the registry builds this object's door too, so it is filled first.
+		if (mDoor == null){
+			Door.forWall(RidgeFactory.instance().find(iWall));
+		}
 		if (mDoor == null){
 		 	mDoor = com.quavozo.tesseractriddle.Door.create(RidgeFactory.instance().find(iWall),
 					Gravitydir.findGravity(iGravityDir), iSidewaysOffset );

@@ -31,7 +31,8 @@ namespace com.quavozo.tesseractriddle {
 		}
 
 		internal bool isVisible() {
-			return gameObject.activeSelf ;
+			// A menu that is sliding away counts as hidden already.
+			return gameObject.activeSelf && (mMainMenuMover == null || mMainMenuMover.isShow()) ;
 		}
 
 		/// <summary>

@@ -128,9 +128,8 @@ namespace com.quavozo.tesseractriddle {
 	
 		internal bool isPickedup(Room pRoom, Gravitydir orient) {
 			var unpickupedPickup = pickups()[pRoom][orient] ;
-			// After doPickup the entry is null, so this returns false for pickups that have
-			// already been collected.
-			return unpickupedPickup != null && unpickupedPickup.getGameObject() != null && unpickupedPickup.isPickedup();
+			// After doPickup the entry is null: the pickup has been collected.
+			return unpickupedPickup == null || unpickupedPickup.isPickedup();
 		}
 	}
 }

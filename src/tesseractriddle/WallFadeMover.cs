@@ -76,9 +76,8 @@ namespace com.quavozo.tesseractriddle {
 			mEndPickup = pEndPickup ;
 			mRoom = pRoom ;
 
-			// For the current room this first value is replaced below, because the player's
-			// orientation takes precedence over pFloorIsSpecial.
-			if (pFloorIsSpecial != null) {
+			// The current room takes the player's orientation below instead of pFloorIsSpecial.
+			if (pFloorIsSpecial != null && pRoom != pCurrroom) {
 				mAvailableDoors = new AvailableDoors(pRoom, pFloorIsSpecial, pDoor, falling, false) ;
 			}
 
